@@ -15,8 +15,8 @@ public class GameOver : MonoBehaviour
     public void Show()
     {
         gameObject.SetActive(true);
-        // The pivot starts at -1 on x while only y is tweened.
-        rect.pivot = new Vector2(-1, 0.5f);
+        // The panel starts below its place (pivot y -1) and slides in along y.
+        rect.pivot = new Vector2(0.5f, -1);
 
         rect.DOPivotY(0.5f, 0.5f).SetEase(Ease.OutCubic);
     }

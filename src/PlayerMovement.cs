@@ -291,7 +291,9 @@ public class PlayerMovement : AppBehaviour
         _tommySkeleton.transform.SetParent(_graphicsContainer.transform, true);
         _tommySkeleton.transform.DOLocalMove(new Vector3(0.0f, 5.0f, 0.0f), .5f).SetEase(Ease.OutCubic).OnComplete(() =>
         {
-            _animation.PlayWalkingAnimation();
+            // A dismount at game over keeps the face-first animation.
+            if (!app.controller.game.isGameOver)
+                _animation.PlayWalkingAnimation();
             _tommySkeleton.transform.DOLocalMoveY(0.0f, .5f).SetEase(Ease.OutBack);
             app.controller.input.canUseInput = true;
         });

@@ -1,0 +1,5 @@
+public interface IMountable
+{
+    void Mount();
+    void UnMount();
+}

@@ -1,0 +1,6 @@
+public enum SpritePlacement
+{
+    Background,
+    Neutral,
+    Foreground
+}
