@@ -90,9 +90,9 @@ public static class ExampleScene
         mountControls = Child(mount, "Controls");
         Set(mountObject, "_controls", mountControls);
 
-        Box(world, "Crowd", "Crowd", 31.5f, 0, 3, 2);
-        Box(world, "Obstacle", "Obstacle", 42, 0, 1, 1);
-        goal = Box(world, "Goal", "YAY", 55, 0, 1, 2);
+        Box(world, "Crowd", "Crowd", 19.5f, 0, 3, 2);
+        Box(world, "Obstacle", "Obstacle", 26, 0, 1, 1);
+        goal = Box(world, "Goal", "YAY", 34, 0, 1, 2);
         game.pm = Box(world, "Pursuer", "PM", -25, 0, 1, 2).AddComponent<PM>();
         game.ppController = camera.GetComponent<PPControler>();
 

@@ -86,7 +86,7 @@ public class GameplayTests : SceneTest
     [Fact]
     public void JumpDown_drops_through_the_platform_to_the_ground_and_does_nothing_on_plain_ground()
     {
-        Do("StartGame", "JumpDown", "wait 0.5");
+        Do("StartGame", "JumpDown", "wait 0.05");
         Assert.Equal(0, At.y);
         Assert.True(Player._audioSourceJumpDown.isPlaying);
         Do("wait 0.7", "Jump", "wait 0.7");
@@ -155,7 +155,7 @@ public class GameplayTests : SceneTest
     public void A_crowd_bleeds_the_speed_off_and_a_press_sets_it_to_10_whatever_the_beat()
     {
         Do("StartGame");
-        Player.transform.position = new Vector3(29, 0);
+        Player.transform.position = new Vector3(17, 0);
         App.input.moveForwardVelocity = 8;
         Do("wait 1");
         Assert.Equal(0, App.input.moveForwardVelocity);
@@ -165,6 +165,10 @@ public class GameplayTests : SceneTest
         Do("Run");
         Assert.Equal(10 - 20 * Program.FrameTime, App.input.moveForwardVelocity, 3);
         Assert.Equal(0, App.game.streak);
+        Player.transform.position = new Vector3(23, 0);
+        x = At.x;
+        Do("wait 1");
+        Assert.InRange(At.x - x, 5, 8);
     }
 
     [Fact]
@@ -172,9 +176,9 @@ public class GameplayTests : SceneTest
     {
         Do("StartGame");
         App.game.SetPlayerProfile(MountProfile);
-        Player.transform.position = new Vector3(30, 0);
+        Player.transform.position = new Vector3(18.5f, 0);
         Do("wait 1");
-        Assert.InRange(At.x, 30.95f, 31.05f);
+        Assert.InRange(At.x, 19.45f, 19.55f);
     }
 
     [Theory]
@@ -185,7 +189,7 @@ public class GameplayTests : SceneTest
         Do("StartGame");
         if (resists)
             App.game.SetPlayerProfile(MountProfile);
-        Player.transform.position = new Vector3(41, 0);
+        Player.transform.position = new Vector3(25, 0);
         Do("wait 1");
         Assert.Equal(!resists, App.game.isGameOver);
     }
@@ -246,7 +250,7 @@ public class GameplayTests : SceneTest
     public void Reaching_the_goal_stops_and_hides_the_pursuer()
     {
         Do("StartGame", "wait 2.5");
-        Player.transform.position = new Vector3(54, 0);
+        Player.transform.position = new Vector3(33, 0);
         Assert.Contains("pm=hidden", Do("wait 0.5"));
         var x = App.game.pm.transform.position.x;
         Do("wait 1");
@@ -258,7 +262,7 @@ public class GameplayTests : SceneTest
     {
         Do("StartGame", "wait 1", "Restart");
         Assert.True(App.game.gameIsStarted);
-        Player.transform.position = new Vector3(41, 0);
+        Player.transform.position = new Vector3(25, 0);
         Do("wait 0.5");
         Assert.Contains("x=0.00 y=0.00 beat=0.00 speed=0.00 streak=0 score=0 anim=walk menu=title gameover=hidden started=no over=no pm=-25.00", Do("Restart"));
         Do("StartGame", "wait 1");
