@@ -155,7 +155,8 @@ public class PlayerMovement : AppBehaviour
         _audioSourceJump.Play();
         Debug.Log("jump");
         // Sound plays even when the jump is refused.
-        if(_isGrounded && app.controller.game.currentPlayerProfile.canJump)
+        // A mount that cannot jump is left first, so the jump is taken with the player's own profile.
+        if(_isGrounded && (_currentMount != null || app.controller.game.currentPlayerProfile.canJump))
         {
             if (_currentMount != null && !app.controller.game.currentPlayerProfile.canJump)
             {
@@ -277,7 +278,11 @@ public class PlayerMovement : AppBehaviour
 
         // The mount is only attached once the player has reached it, so it keeps its world
         // position until then.
-        yield return new WaitUntil(() => transform.position.x >= _currentMount.transform.position.x);
+        yield return new WaitUntil(() => _currentMount == null || transform.position.x >= _currentMount.transform.position.x);
+
+        // A dismount or game over before the mount is reached leaves it where it stands.
+        if (_currentMount == null)
+            yield break;
 
         _currentMount.DisableCollider();
         _currentMount.transform.SetParent(_graphicsContainer.transform);

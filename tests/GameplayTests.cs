@@ -152,6 +152,15 @@ public class GameplayTests : SceneTest
     }
 
     [Fact]
+    public void A_jump_on_a_mount_that_cannot_jump_dismounts_and_jumps()
+    {
+        MountUp();
+        Do("Jump");
+        Assert.Same(App.app.model.defaultPlayerData, App.game.currentPlayerProfile);
+        Assert.InRange(JumpTop(), 1.4f, 1.7f);
+    }
+
+    [Fact]
     public void A_crowd_bleeds_the_speed_off_and_a_press_sets_it_to_10_whatever_the_beat()
     {
         Do("StartGame");
