@@ -121,8 +121,6 @@ public class InputController : AppBehaviour
     {
         // Only the distance from neutral counts, not the side. A press scores 0 at the centre of
         // the swing and 1 at its peak.
-        var rythmTimer = Mathf.Abs(app.controller.rythm.rythmTimer);
-
-        playerMovement.PlayerMove(rythmTimer);
+        playerMovement.PlayerMove(Mathf.Abs(app.controller.rythm.rythmTimer));
     }
 }

@@ -208,7 +208,7 @@ public class PlayerMovement : AppBehaviour
     private void _GetGroundPosition()
     {
         // Cast starts one unit above the player so the ground it stands on is still hit.
-        RaycastHit2D ground = Physics2D.Raycast((Vector2)transform.position + Vector2.up, Vector2.down, int.MaxValue, (int)app.controller.game.currentPlayerProfile.groundCollisionLayer);
+        RaycastHit2D ground = Physics2D.Raycast((Vector2)transform.position + Vector2.up, Vector2.down, int.MaxValue, app.controller.game.currentPlayerProfile.groundCollisionLayer);
 
         if(ground)
         {
