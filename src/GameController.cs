@@ -66,8 +66,8 @@ public class GameController : AppBehaviour
             
             // Effect strength rises as the pursuer closes in: a gap of 10 or more gives 0, 5 gives
             // 0.5, and 0 gives 1.
-            var x = 1 - Mathf.Clamp01((Mathf.Abs(pos.x - app.controller.input.playerMovement.transform.position.x ) / 10));
-            ppController.ControlPostProcessing(x);
+            var effectStrength = 1 - Mathf.Clamp01((Mathf.Abs(pos.x - app.controller.input.playerMovement.transform.position.x ) / 10));
+            ppController.ControlPostProcessing(effectStrength);
         }
     }
 

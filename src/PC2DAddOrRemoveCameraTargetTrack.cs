@@ -14,9 +14,9 @@ public class PC2DAddOrRemoveCameraTargetTrack : TrackAsset
   {
     foreach (var clip in GetClips ())
     {
-      var lastCameraTargetClip = clip.asset as PC2DAddOrRemoveCameraTargetClip;
-      if (lastCameraTargetClip != null)
-        lastCameraTargetClip.ClipReference = clip;
+      var cameraTargetClip = clip.asset as PC2DAddOrRemoveCameraTargetClip;
+      if (cameraTargetClip != null)
+        cameraTargetClip.ClipReference = clip;
     }
 
     return ScriptPlayable<PC2DAddOrRemoveCameraTargetMixerBehaviour>.Create (graph, inputCount);
